@@ -355,6 +355,24 @@ namespace Ralsalio.CyriRex
             get;
             set;
         }
+
+        /// <summary>
+        /// Format des templates de la liste de comparaison.
+        /// </summary>
+        [ComVisible(true)]
+        void SetMatchingTemplateListFormat(TemplateFormat template_format);
+
+        /// <summary>
+        /// Format des templates de la liste de comparaison.
+        /// </summary>
+        [ComVisible(true)]
+        TemplateFormat GetMatchingTemplateListFormat();
+
+        /// <summary>
+        /// Compare un template de référence à une liste de templates.
+        /// </summary>
+        [ComVisible(true)]
+        VerifyResult RunVerifyMatch(Object Reference_Template, System.Collections.Generic.IList<Object> Matching_Templates_List);
     }
 
 
@@ -1157,6 +1175,29 @@ namespace Ralsalio.CyriRex
         /// </summary>
         /// <include file='CsharpTypes_CyriRex.xml' path='//interface[@name="IEnrollmentDevice3"]/method[@name="GetExtendedSecurityLevel"]/*' />
         ExtendedSecurityLevel GetExtendedSecurityLevel();
+    }
+
+    /// <summary>
+    /// Interface des IEnrollmentDevice avec comparaison à une liste de templates
+    /// </summary>
+    [ComVisible(true),
+    Guid("D96B3922-3070-4A52-B7DA-D33C97FDD8D2")]
+    public interface IEnrollmentDevice4 : IEnrollmentDevice3
+    {
+        /// <summary>
+        /// Modification du format des templates de la liste de comparaison
+        /// </summary>
+        void SetMatchingTemplateListFormat(TemplateFormat i_TemplateFormat);
+
+        /// <summary>
+        /// Format des templates de la liste de comparaison
+        /// </summary>
+        TemplateFormat GetMatchingTemplateListFormat();
+
+        /// <summary>
+        /// Compare le template de référence à chaque template de la liste
+        /// </summary>
+        VerifyResult VerifyMatch(byte[] i_x_ReferenceTemplate, System.Collections.Generic.IList<byte[]> i_x_MatchingTemplates);
     }
 
     /// <summary>

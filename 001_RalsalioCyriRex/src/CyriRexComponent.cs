@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Ralsalio.CyriRex.Resources;
 using System.Drawing;
 using System.Drawing.Imaging;
-using IENROLLDEVICE;
 
 namespace Ralsalio.CyriRex
 {

@@ -10,7 +10,7 @@ namespace Ralsalio.CyriRex
     /// Owner-drawn progress bar that draws vertical or horizontal by Orientation. Every property
     /// setter calls Invalidate, so any change repaints the whole control through OnPaint.
     /// </summary>
-    internal class VerticalProgressBar : System.Windows.Forms.UserControl
+    internal partial class VerticalProgressBar : System.Windows.Forms.UserControl
     {
         public VerticalProgressBar()
         {
@@ -22,8 +22,6 @@ namespace Ralsalio.CyriRex
             SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true);
             SetStyle(System.Windows.Forms.ControlStyles.DoubleBuffer, true);
         }
-
-        private IContainer components = null;
 
         /// <summary>
         /// Goes through the Value setter, so the result is clamped to [Minimum, Maximum]. A Step of
