@@ -671,6 +671,7 @@ namespace Ralsalio.CyriRex
                 CyriRexComponentGUI.EnrollValidatedEvent -= EnrollValidatedHandler;
                 ErrorDialogEvent -= ErrorDialogHandler;
                 CyriRexComponentGUI.LiveQualityThresholdEvent -= LiveQualityThresholdHandler;
+                ReleaseIED(ref CyriRexComponentGUI);
                 // The worker thread wrote the error fields; they are read only after ShowDialog
                 // has returned. IED_NO_ERROR falls through to the retry test.
                 if (m_ExceptionIsThrown)
@@ -766,6 +767,7 @@ namespace Ralsalio.CyriRex
             CyriRexComponentGUI.AcquisitionCanceledEvent -= AcquisitionCanceledHandler;
             CyriRexComponentGUI.EnrollValidatedEvent -= EnrollValidatedHandler;
             CyriRexComponentGUI.LiveQualityThresholdEvent -= LiveQualityThresholdHandler;
+            ReleaseIED(ref CyriRexComponentGUI);
             // Same mapping as in RunEnroll, except that IED_ERR_VERIFY and IED_ERR_NO_HIT both
             // become VerificationException.
             if (m_ExceptionIsThrown)
@@ -1170,7 +1172,60 @@ namespace Ralsalio.CyriRex
             }
             try
             {
+                EnrollmentDevice.RegisterEnrollmentEvent(new EnrollmentEventHandler(this.OnEnrolEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+            try
+            {
                 EnrollmentDevice.RegisterQualityEvent(new QualityEventHandler(AcquisitionForm.OnQualityEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+        }
+        private void ReleaseIED(ref CyriRexComponentForm AcquisitionForm)
+        {
+            // The closed window's handlers leave the device, so a later acquisition does not call
+            // them; each is removed separately, as InitializeIED registers them.
+            try
+            {
+                EnrollmentDevice.UnregisterFingerEvent(new FingerEventHandler(AcquisitionForm.OnFingerEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+            try
+            {
+                EnrollmentDevice.UnregisterImageEvent(new ImageEventHandler(AcquisitionForm.OnImageEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+            try
+            {
+                EnrollmentDevice.UnregisterEnrollmentEvent(new EnrollmentEventHandler(AcquisitionForm.OnEnrolEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+            try
+            {
+                EnrollmentDevice.UnregisterEnrollmentEvent(new EnrollmentEventHandler(this.OnEnrolEventHandler));
+            }
+            catch (MethodNotImplementedException)
+            {
+                //not available on device, no problem
+            }
+            try
+            {
+                EnrollmentDevice.UnregisterQualityEvent(new QualityEventHandler(AcquisitionForm.OnQualityEventHandler));
             }
             catch (MethodNotImplementedException)
             {
