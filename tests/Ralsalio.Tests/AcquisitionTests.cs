@@ -219,4 +219,66 @@ public class AcquisitionTests
             Assert.Equal(new Size(20, 30), shown);
         }
     }
+
+    [Fact]
+    public void DeviceSettingsReachThePlugIn()
+    {
+        using (new Readers().Reader("r1", ""))
+        {
+            var device = (IEnrollmentDevice4)new DeviceLoader().CreateDevice(DeviceType.BRINOTIA);
+            var component = new CyriRexComponent(device);
+            component.Timeout = 70000;
+            component.JuvenileMode = true;
+            component.TemplateFormat = TemplateFormat.ANSI_378;
+            component.SetMatchingTemplateListFormat(TemplateFormat.PKLITE);
+            component.ExtSecurityLevel = ExtendedSecurityLevel.CRITICAL;
+            component.LiveQualityThreshold = 70;
+            Assert.Equal(4464, device.GetTimeout());
+            Assert.True(device.GetJuvenileMode());
+            Assert.Equal(TemplateFormat.ANSI_378, device.GetTemplateFormat());
+            Assert.Equal(TemplateFormat.PKLITE, component.GetMatchingTemplateListFormat());
+            Assert.Equal(ExtendedSecurityLevel.CRITICAL, component.ExtSecurityLevel);
+            Assert.Throws<ArgumentException>(() => component.SecurityLevel);
+            Assert.Equal(70, device.GetLiveQualityThreshold());
+            Assert.Throws<InvalidParameterException>(() => component.CoderAlgorithm = CoderAlgorithm.V9);
+            Assert.Throws<MethodNotImplementedException>(() => component.AcquisitionModeStrategy);
+        }
+    }
+
+    [Fact]
+    public void WithoutTheQualityBarsAndTheCoderTimeoutTheWindowWaitsForValidate()
+    {
+        using (new Readers().Reader("r1", "A"))
+        {
+            var component = Component("r1");
+            component.Consolidation = false;
+            component.ShowLiveQualityBar = false;
+            component.ShowLiveQualityThreshold = false;
+            component.TimeoutQualityCoder = -1;
+            var seen = new List<bool>();
+            EnrollmentResult result;
+            using (Watch(() =>
+            {
+                var window = Open<CyriRexComponentForm>();
+                if (window == null || Find(window, "btn_Cancel").Text != "Validate") return false;
+                seen.Add(Find(window, "vpb").Visible || Find(window, "TB_LiveQualityTreshold").Visible);
+                ((Button)Find(window, "btn_Cancel")).PerformClick();
+                return true;
+            }))
+                result = component.RunEnroll();
+            Assert.Equal(new List<bool> { false }, seen);
+            Assert.Equal(ErrorCodes.IED_NO_ERROR, result.Status);
+        }
+    }
+
+    [Fact]
+    public void AnFvpReaderNeedsConsolidation()
+    {
+        using (new Readers().Reader("FVP 1", "A"))
+        {
+            var component = Component("FVP 1");
+            component.Consolidation = false;
+            Assert.Throws<ConsolidationException>(() => component.RunEnroll());
+        }
+    }
 }
