@@ -20,7 +20,7 @@ public class AcquisitionTests
 
     // Runs step on the window thread every 50 ms, while the acquisition windows are open, until it
     // returns true or the watch is disposed.
-    private static Timer Watch(Func<bool> step)
+    internal static Timer Watch(Func<bool> step)
     {
         var timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) => { if (step()) timer.Stop(); };
@@ -28,12 +28,12 @@ public class AcquisitionTests
         return timer;
     }
 
-    private static T Open<T>() where T : Form
+    internal static T Open<T>() where T : Form
     {
         return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
     }
 
-    private static Control Find(Form form, string name)
+    internal static Control Find(Form form, string name)
     {
         return form.Controls.Find(name, true)[0];
     }

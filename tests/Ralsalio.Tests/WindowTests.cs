@@ -65,17 +65,14 @@ public class WindowTests
             foreach (string name in names)
             {
                 var component = new CyriRexComponent(DeviceType.BRINOTIA) { DeviceName = name, Consolidation = false };
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (sender, e) =>
+                using (AcquisitionTests.Watch(() =>
                 {
-                    var window = Application.OpenForms.OfType<CyriRexComponentForm>().FirstOrDefault(f => f.Visible);
-                    if (window == null) return;
-                    sizes.Add(window.Controls.Find("pictureBoxFinger1", true)[0].Size);
-                    timer.Stop();
-                };
-                timer.Start();
-                component.RunEnroll();
-                timer.Dispose();
+                    var window = AcquisitionTests.Open<CyriRexComponentForm>();
+                    if (window == null) return false;
+                    sizes.Add(AcquisitionTests.Find(window, "pictureBoxFinger1").Size);
+                    return true;
+                }))
+                    component.RunEnroll();
             }
             Assert.Equal(new List<Size> { new Size(115, 180), new Size(144, 180), new Size(180, 180) }, sizes);
         }
