@@ -173,12 +173,13 @@ internal static unsafe class Module1 {
         if (matchingTemplates == null) {
             return -(int)ErrorCodes.IED_ERR_NULL_PARAMETER;
         }
+        byte[] features = Features(reference);
         foreach (byte[] candidate in matchingTemplates) {
             status = Check(candidate, matchingFormat);
             if (status < 0) {
                 return status;
             }
-            score = Math.Max(score, Score(Features(reference), Features(candidate)));
+            score = Math.Max(score, Score(features, Features(candidate)));
         }
         return (int)(score >= Threshold(securityLevel) ? ErrorCodes.IED_NO_ERROR : ErrorCodes.IED_ERR_NO_HIT);
     }
