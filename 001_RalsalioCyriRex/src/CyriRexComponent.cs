@@ -817,9 +817,9 @@ namespace Ralsalio.CyriRex
         /// <returns>The verification result</returns>
         public VerifyResult RunVerifyMatch(Object Reference_Template, IList<Object> Matching_Templates_List)
         {
-            // Runs synchronously, with no form. An IEDException is recorded in the error fields
-            // rather than thrown, and m_VerifyResult is returned as it stands. Any other exception
-            // propagates.
+            // Runs synchronously, with no form. An IEDException is not thrown: its code is written
+            // into the Status of the fresh result created before the device call. Any other
+            // exception propagates.
             try
             {
                 Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(this.m_culture);
@@ -835,6 +835,7 @@ namespace Ralsalio.CyriRex
                     m_matchingTemplateList.Add(t);
                 }
                 
+                m_VerifyResult = new VerifyResult();
                 if (EnrollmentDevice is IEnrollmentDevice4)
                 {
                     m_VerifyResult = ((IEnrollmentDevice4)EnrollmentDevice).VerifyMatch(m_referenceTemplate, m_matchingTemplateList);
@@ -849,6 +850,7 @@ namespace Ralsalio.CyriRex
                 m_ExceptionIsThrown = true;
                 m_ErrorCode = e.ErrorCode;
                 m_ErrorMessage = e.ErrorMessage;
+                m_VerifyResult.Status = e.ErrorCode;
             }
             catch (Exception)
             {

@@ -139,6 +139,20 @@ public class AcquisitionTests
     }
 
     [Fact]
+    public void RunVerifyMatchWithAnInvalidReferenceReturnsTheErrorNotTheLastResult()
+    {
+        using (new Readers().Reader("r1", "AA"))
+        {
+            var component = Component("r1");
+            component.Consolidation = false;
+            byte[] a = component.RunEnroll().Template, b = component.RunEnroll().Template;
+            Assert.Equal(ErrorCodes.IED_NO_ERROR, component.RunVerifyMatch(a, new List<object> { b }).Status);
+            component.TemplateFormat = TemplateFormat.ANSI_378;
+            Assert.Equal(ErrorCodes.IED_ERR_INVALID_TEMPLATE, component.RunVerifyMatch(a, new List<object> { b }).Status);
+        }
+    }
+
+    [Fact]
     public void StopDuringAWaitThrowsCancelAcquisitionException()
     {
         using (new Readers().Reader("r1", ""))
