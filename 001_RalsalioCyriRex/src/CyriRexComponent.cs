@@ -971,8 +971,8 @@ namespace Ralsalio.CyriRex
                         switch( e.ErrorCode )
                         {
                         case ErrorCodes.IED_ERR_FINGERS_NO_MATCH:
-                            RalsalioErrorDialogGUI.Caption = ResourceMessages.RETRY_ACQ_NO_HIT_CAPTION;
-                            RalsalioErrorDialogGUI.Message = ResourceMessages.RETRY_ACQ_NO_HIT_MSG;
+                            RalsalioErrorDialogGUI.Caption = ResourceMessages.RETRY_ACQ_FINGERS_NO_MATCH_CAPTION;
+                            RalsalioErrorDialogGUI.Message = ResourceMessages.RETRY_ACQ_FINGERS_NO_MATCH_MSG;
                             break;
                         case ErrorCodes.IED_ERR_CANCEL_ACQUISITION:
                             RalsalioErrorDialogGUI.Caption = ResourceMessages.RETRY_ACQ_CANCEL_CAPTION;

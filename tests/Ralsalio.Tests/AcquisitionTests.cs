@@ -111,6 +111,28 @@ public class AcquisitionTests
     }
 
     [Fact]
+    public void FingersThatDoNotMatchOfferRetryWithTheirOwnText()
+    {
+        using (new Readers().Reader("r1", "ABAAAA"))
+        {
+            var component = Component("r1");
+            var captions = new List<string>();
+            EnrollmentResult result;
+            using (Watch(() =>
+            {
+                var dialog = Open<RalsalioErrorDialog>();
+                if (dialog == null) return false;
+                captions.Add(dialog.Caption);
+                ((Button)Find(dialog, "m_x_RetryBtn")).PerformClick();
+                return true;
+            }))
+                result = component.RunEnroll();
+            Assert.Equal(new List<string> { "Acquisition failed" }, captions);
+            Assert.Equal(ErrorCodes.IED_NO_ERROR, result.Status);
+        }
+    }
+
+    [Fact]
     public void EnrollThenVerifyInOneSessionHitsAndMisses()
     {
         using (new Readers().Reader("r1", "AAAAB"))
