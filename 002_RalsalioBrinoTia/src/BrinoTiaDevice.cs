@@ -27,10 +27,11 @@ namespace Ralsalio.BrinoTia {
         private unsafe void ReleaseDevice() {
             MSmart.RalsalioDevice* ralsalioDevicePtr = this.m_px_ralsalioDevice;
             // Native teardown runs only for a non-null pointer, and the pointer is first handed to
-            // Module1.ho and only then deleted.
+            // Module1.ho and only then deleted and cleared, so a second call does nothing.
             if (ralsalioDevicePtr != null) {
                 Module1.ho(ralsalioDevicePtr);
                 Module1.delete(ralsalioDevicePtr, 0xb0L);
+                this.m_px_ralsalioDevice = null;
             }
             // KeepAlive keeps this object reachable until the native calls above have returned, so
             // it cannot be collected while its pointer is still in use.

@@ -171,6 +171,19 @@ public class BrinoTiaDeviceTests
     }
 
     [Fact]
+    public void DisposingTwiceLeavesAReaderOpenedSinceWorking()
+    {
+        using (new Readers().Reader("r1", "AAA"))
+        {
+            var first = Device("r1");
+            ((IDisposable)first).Dispose();
+            var second = Device("r1");
+            ((IDisposable)first).Dispose();
+            Assert.Equal(ErrorCodes.IED_NO_ERROR, second.Enroll().Status);
+        }
+    }
+
+    [Fact]
     public void SettingRules()
     {
         using (new Readers().Reader("r1", ""))
