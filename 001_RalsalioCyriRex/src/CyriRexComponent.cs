@@ -280,21 +280,21 @@ namespace Ralsalio.CyriRex
         /// </summary>
         public bool AcceptBadQualityEnrollment { set { m_AcceptBadQualityEnrollment = value; } get { return m_AcceptBadQualityEnrollment; } }
         /// <summary>
-        /// Get or set the timeout of the QualityCoder function in ms (negative, 500, or at least 60000).
+        /// Get or set the timeout of the QualityCoder function in ms (negative, or 500 to 60000).
         /// </summary>		
         public int TimeoutQualityCoder
         {
             set
             {
-                // Accepted values are any negative number, exactly 500, or 60000 and above.
-                // Example: -1, 500 and 60000 pass; 1000 and 59999 throw.
-                if ((value < 0) || (value >= 60000) || value == 500)
+                // Accepted values are any negative number, or 500 to 60000 inclusive.
+                // Example: -1, 500, 1000 and 60000 pass; 0, 499 and 60001 throw.
+                if ((value < 0) || (value >= 500 && value <= 60000))
                 {
                     m_TimeoutQualityCoder = value;
                 }
                 else
                 {
-                    throw new InvalidParameterException("TimeoutQualityCoder should be < 0 or 500 Or  > 60000");
+                    throw new InvalidParameterException("TimeoutQualityCoder should be < 0 or from 500 to 60000");
                 }
             }
             get { return m_TimeoutQualityCoder; }

@@ -95,7 +95,7 @@ namespace Ralsalio.CyriRex
             }
             set
             {
-                if (value < 0 || value >= 60000 || value == 500)
+                if (value < 0 || (value >= 500 && value <= 60000))
                 {
                     m_TimeoutQualityCoder = value;
                 }
@@ -706,12 +706,13 @@ namespace Ralsalio.CyriRex
 
             if (immediateStop)
             {
-                // A 1 ms timer makes the close happen later, from the timer's thread through
-                // OnTimedEvent, instead of inside the current call, which may still be running
-                // from the error dialog handling.
+                // A 1 ms timer, firing once, makes the close happen later, from the timer's
+                // thread through OnTimedEvent, instead of inside the current call, which may still
+                // be running from the error dialog handling.
                 aTimer = new System.Timers.Timer();
                 aTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
                 aTimer.Interval = 1;
+                aTimer.AutoReset = false;
                 aTimer.Enabled = true;
             }
             else
@@ -746,6 +747,7 @@ namespace Ralsalio.CyriRex
             // Hook up the Elapsed event for the timer.
             aTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
             aTimer.Interval = m_TimeoutQualityCoder;
+            aTimer.AutoReset = false;
             aTimer.Enabled = true;
         }
 
@@ -789,8 +791,7 @@ namespace Ralsalio.CyriRex
         {
 
             // The buffer must hold at least width * height bytes, one byte per pixel, row after
-            // row; that many bytes are copied straight from the start of the bitmap's first scan
-            // line.
+            // row; each row of width bytes is copied to its own scan line, which may be longer.
             Bitmap greyscalebmp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
 
             // Lock a rectangular portion of the bitmap for writing.
@@ -801,7 +802,8 @@ namespace Ralsalio.CyriRex
                 );
 
             // Copy pixels to the bitmap using Marshal class.
-            System.Runtime.InteropServices.Marshal.Copy(buffer, 0, data.Scan0, width * height);
+            for (int row = 0; row < height; row++)
+                System.Runtime.InteropServices.Marshal.Copy(buffer, row * width, data.Scan0 + row * data.Stride, width);
             greyscalebmp.UnlockBits(data);
 
             // Get the color palette size

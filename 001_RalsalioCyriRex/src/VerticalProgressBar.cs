@@ -261,7 +261,7 @@ namespace Ralsalio.CyriRex
         public uint Maximum
         {
             get { return this.m_ui_Maximum; }
-            set { this.m_ui_Maximum = value; Invalidate(); }
+            set { this.m_ui_Maximum = value; this.Value = this.m_ui_Value; }
         }
 
         [Description("Progress bar minimum value."),
@@ -270,7 +270,7 @@ namespace Ralsalio.CyriRex
         public uint Minimum
         {
             get { return this.m_ui_Minimum; }
-            set { this.m_ui_Minimum = value; Invalidate(); }
+            set { this.m_ui_Minimum = value; this.Value = this.m_ui_Value; }
         }
 
         [Description("Progress bar step value."),
@@ -289,8 +289,8 @@ namespace Ralsalio.CyriRex
         {
             get { return this.m_ui_Value;  }
             // First raises the value to Minimum, then caps it at Maximum, so if Minimum exceeds
-            // Maximum the result is Maximum. This is the only place that clamps; setting Minimum
-            // or Maximum leaves the stored value as it is.
+            // Maximum the result is Maximum. Setting Minimum or Maximum clamps the stored value
+            // again through this setter.
             set { this.m_ui_Value = Math.Min(Math.Max(this.m_ui_Minimum, value), this.m_ui_Maximum); this.Invalidate(); }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Ralsalio.CyriRex;
 using Xunit;
@@ -43,7 +44,9 @@ public class AcquisitionTests
     {
         using (new Readers().Reader("r1", "AAA"))
         {
-            EnrollmentResult result = Component("r1").RunEnroll();
+            var component = Component("r1");
+            component.TimeoutQualityCoder = 1000;
+            EnrollmentResult result = component.RunEnroll();
             Assert.Equal(ErrorCodes.IED_NO_ERROR, result.Status);
             Assert.Equal(3, result.ImageList.Length);
             Assert.Equal(100, result.TemplateQuality);
@@ -107,6 +110,8 @@ public class AcquisitionTests
                 result = component.RunEnroll();
             Assert.Equal(2, windows.Count);
             Assert.Equal(100, result.TemplateQuality);
+            // Both close timers, after Retry and after the enrollment, fire once and stop.
+            Assert.All(windows, w => Assert.False(((System.Timers.Timer)typeof(CyriRexComponentForm).GetField("aTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w)).Enabled));
         }
     }
 

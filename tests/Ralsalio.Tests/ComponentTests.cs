@@ -26,15 +26,15 @@ public class ComponentTests
     }
 
     [Fact]
-    public void TimeoutQualityCoderAcceptsNegative500AndFrom60000()
+    public void TimeoutQualityCoderAcceptsNegativeAndFrom500To60000()
     {
         var component = new CyriRexComponent();
-        foreach (int accepted in new[] { -1, 500, 60000 })
+        foreach (int accepted in new[] { -1, 500, 1000, 60000 })
         {
             component.TimeoutQualityCoder = accepted;
             Assert.Equal(accepted, component.TimeoutQualityCoder);
         }
-        foreach (int refused in new[] { 0, 1000, 59999 })
+        foreach (int refused in new[] { 0, 499, 60001 })
             Assert.Throws<InvalidParameterException>(() => component.TimeoutQualityCoder = refused);
         Assert.Equal(60000, component.TimeoutQualityCoder);
     }
@@ -94,6 +94,8 @@ public class ComponentTests
             Assert.Equal(10u, bar.Value);
             bar.Increment(100);
             Assert.Equal(90u, bar.Value);
+            bar.Maximum = 20;
+            Assert.Equal(20u, bar.Value);
         }
     }
 

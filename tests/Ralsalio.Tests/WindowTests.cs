@@ -54,6 +54,17 @@ public class WindowTests
     }
 
     [Fact]
+    public void ALiveImageWhoseWidthIsNoMultipleOfFourIsShownRowByRow()
+    {
+        using (var window = new CyriRexComponentForm())
+        {
+            window.OnImageEventHandler(new byte[] { 0, 10, 20, 30, 40, 50, 60, 70, 80, 90 }, 5, 2, 500);
+            var shown = (Bitmap)((PictureBox)window.Controls.Find("pictureBoxFinger1", true)[0]).Image;
+            Assert.Equal(new[] { 0, 40, 50, 90 }, new[] { shown.GetPixel(0, 0).R, shown.GetPixel(4, 0).R, shown.GetPixel(0, 1).R, shown.GetPixel(4, 1).R }.Select(r => (int)r));
+        }
+    }
+
+    [Fact]
     public void ThePreviewSizeFollowsTheReaderName()
     {
         var names = new[] { "MSO13 BTO", "BTO 1", "plain" };
