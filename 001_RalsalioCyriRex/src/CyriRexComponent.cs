@@ -222,12 +222,12 @@ namespace Ralsalio.CyriRex
         {
             set
             {
-                // Accepts 0 to 100 inclusive. The value is stored before it is pushed to the
-                // device.
+                // Accepts 0 to 100 inclusive. The value is stored once the bound device has
+                // taken it.
                 if (value >= 0 && value <= 100)
                 {
+                    EnrollmentDevice.SetLiveQualityThreshold(value);
                     m_LiveQualityThreshold = value;
-                    m_EnrollmentDevice.SetLiveQualityThreshold(value);
                 }
                 else
                     throw new InvalidParameterException("Invalid Live Quality Threshold ");
@@ -322,10 +322,11 @@ namespace Ralsalio.CyriRex
 
             try
             {
-                // The old entry for a status is removed first, because Dictionary.Add throws on a
-                // duplicate key.
+                // The old entry for a status is disposed and removed first, because Dictionary.Add
+                // throws on a duplicate key.
                 if( m_ImageMsgTable.ContainsKey(fingerStatus))
                 {
+                    m_ImageMsgTable[fingerStatus].Dispose();
                     m_ImageMsgTable.Remove(fingerStatus); 
                 }
                 // Image.FromFile keeps the file locked until the image is disposed. Any load
@@ -672,6 +673,7 @@ namespace Ralsalio.CyriRex
                 ErrorDialogEvent -= ErrorDialogHandler;
                 CyriRexComponentGUI.LiveQualityThresholdEvent -= LiveQualityThresholdHandler;
                 ReleaseIED(ref CyriRexComponentGUI);
+                CyriRexComponentGUI.Dispose();
                 // The worker thread wrote the error fields; they are read only after ShowDialog
                 // has returned. IED_NO_ERROR falls through to the retry test.
                 if (m_ExceptionIsThrown)
@@ -768,6 +770,7 @@ namespace Ralsalio.CyriRex
             CyriRexComponentGUI.EnrollValidatedEvent -= EnrollValidatedHandler;
             CyriRexComponentGUI.LiveQualityThresholdEvent -= LiveQualityThresholdHandler;
             ReleaseIED(ref CyriRexComponentGUI);
+            CyriRexComponentGUI.Dispose();
             // Same mapping as in RunEnroll, except that IED_ERR_VERIFY and IED_ERR_NO_HIT both
             // become VerificationException.
             if (m_ExceptionIsThrown)

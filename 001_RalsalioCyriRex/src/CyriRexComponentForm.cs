@@ -640,6 +640,7 @@ namespace Ralsalio.CyriRex
             // stroke inside the box: for a 180-pixel box the rectangle runs from 1 to 178.
             Pen rectBorderPen = new Pen(m_Brush3, rectBorderWidth);
             e.Graphics.DrawRectangle(rectBorderPen, new Rectangle(rectBorderWidth / 2, rectBorderWidth / 2, pictureBoxFinger3.Width - rectBorderWidth, pictureBoxFinger3.Height - rectBorderWidth));
+            rectBorderPen.Dispose();
         }
 
         private void pictureBoxFinger1_Paint(object sender, PaintEventArgs e)
@@ -648,6 +649,7 @@ namespace Ralsalio.CyriRex
             int rectBorderWidth = 3;
             Pen rectBorderPen = new Pen(m_Brush1, rectBorderWidth);
             e.Graphics.DrawRectangle(rectBorderPen, new Rectangle(rectBorderWidth / 2, rectBorderWidth / 2, pictureBoxFinger1.Width - rectBorderWidth, pictureBoxFinger1.Height - rectBorderWidth));
+            rectBorderPen.Dispose();
         }
 
         private void pictureBoxFinger2_Paint(object sender, PaintEventArgs e)
@@ -656,6 +658,7 @@ namespace Ralsalio.CyriRex
             int rectBorderWidth = 3;
             Pen rectBorderPen = new Pen(m_Brush2, rectBorderWidth);
             e.Graphics.DrawRectangle(rectBorderPen, new Rectangle(rectBorderWidth / 2, rectBorderWidth / 2, pictureBoxFinger2.Width - rectBorderWidth, pictureBoxFinger2.Height - rectBorderWidth));
+            rectBorderPen.Dispose();
         }
         #endregion
         #region API

@@ -315,9 +315,9 @@ namespace Ralsalio.CyriRex
             uint totalDashes    = (uint)(total    / (DashWidth + DashSpace));
             uint progressDashes = (uint)(progress / (DashWidth + DashSpace));
 
-            // A partly reached dash is shown as a whole one, so 18 becomes 19. Zero progress stays
-            // at zero dashes.
-            if (progressDashes > 0) progressDashes++;
+            // A partly reached dash is shown as a whole one, so 18 becomes 19, up to the dashes the
+            // track holds. Zero progress stays at zero dashes.
+            if (progressDashes > 0 && progressDashes < totalDashes) progressDashes++;
 
             for (uint i = 0; i < progressDashes; i++)
             {
@@ -533,6 +533,7 @@ namespace Ralsalio.CyriRex
 
             shadowBrush.Dispose();
             captionBrush.Dispose();
+            format.Dispose();
         }
 
 
