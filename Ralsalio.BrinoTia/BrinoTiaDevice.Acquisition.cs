@@ -14,10 +14,10 @@ namespace Ralsalio.BrinoTia {
             this.m_ActiveDevice = string.Empty;
             this.m_Timeout = 10;
             this.m_Consolidation = true;
-            this.m_CoderAlgorithm = Ralsalio.CyriRex.CoderAlgorithm.EmbeddedCoder;
-            this.m_TemplateFormat = Ralsalio.CyriRex.TemplateFormat.ISO_19794_2_FMR;
-            this.m_MatchingTemplateListFormat = Ralsalio.CyriRex.TemplateFormat.ISO_19794_2_FMR;
-            this.m_SecurityLevel = Ralsalio.CyriRex.ExtendedSecurityLevel.STANDARD;
+            this.m_CoderAlgorithm = CoderAlgorithm.EmbeddedCoder;
+            this.m_TemplateFormat = TemplateFormat.ISO_19794_2_FMR;
+            this.m_MatchingTemplateListFormat = TemplateFormat.ISO_19794_2_FMR;
+            this.m_SecurityLevel = ExtendedSecurityLevel.STANDARD;
             this.m_LiveQualityThreshold = 60;
             this.m_px_ralsalioDevice = Module1.Open(this);
         }
@@ -28,9 +28,9 @@ namespace Ralsalio.BrinoTia {
 
         public virtual unsafe void SetActiveDevice(string i_ActiveDeviceIdentifier) {
             // A reader that is not connected is refused, and the active reader stays as it was.
-            int num1 = Module1.SelectReader(this.m_px_ralsalioDevice, i_ActiveDeviceIdentifier);
+            int status = Module1.SelectReader(this.m_px_ralsalioDevice, i_ActiveDeviceIdentifier);
             GC.KeepAlive(this);
-            ThrowOnError(num1);
+            ThrowOnError(status);
             this.m_ActiveDevice = i_ActiveDeviceIdentifier;
         }
 
@@ -49,12 +49,12 @@ namespace Ralsalio.BrinoTia {
             int[] widths;
             int[] heights;
             int bestImage;
-            int num1 = Module1.Enroll(this.m_px_ralsalioDevice, this.m_Timeout, this.m_Consolidation, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat,
+            int status = Module1.Enroll(this.m_px_ralsalioDevice, this.m_Timeout, this.m_Consolidation, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat,
                                       out template, out quality, out images, out widths, out heights, out bestImage);
             GC.KeepAlive(this);
-            ThrowOnError(num1);
+            ThrowOnError(status);
             EnrollmentResult result = new EnrollmentResult();
-            result.Status = (ErrorCodes)num1;
+            result.Status = (ErrorCodes)status;
             result.Template = template;
             result.TemplateFormat = this.m_TemplateFormat;
             result.TemplateQuality = quality;
@@ -73,12 +73,12 @@ namespace Ralsalio.BrinoTia {
             int width;
             int height;
             int score;
-            int num1 = Module1.CaptureVerify(this.m_px_ralsalioDevice, this.m_Timeout, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat, i_x_ReferenceTemplate,
+            int status = Module1.CaptureVerify(this.m_px_ralsalioDevice, this.m_Timeout, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat, i_x_ReferenceTemplate,
                                              out template, out quality, out image, out width, out height, out score);
             GC.KeepAlive(this);
-            ThrowOnError(num1);
+            ThrowOnError(status);
             VerifyResult result = new VerifyResult();
-            result.Status = (ErrorCodes)num1;
+            result.Status = (ErrorCodes)status;
             result.Template = template;
             result.TemplateFormat = this.m_TemplateFormat;
             result.TemplateQuality = quality;
@@ -91,12 +91,12 @@ namespace Ralsalio.BrinoTia {
 
         public virtual unsafe VerifyResult VerifyMatch(byte[] i_x_ReferenceTemplate, IList<byte[]> i_x_MatchingTemplates) {
             int score;
-            int num1 = Module1.VerifyMatch(this.m_px_ralsalioDevice, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat, (int)this.m_MatchingTemplateListFormat,
+            int status = Module1.VerifyMatch(this.m_px_ralsalioDevice, (int)this.m_SecurityLevel, (int)this.m_TemplateFormat, (int)this.m_MatchingTemplateListFormat,
                                            i_x_ReferenceTemplate, i_x_MatchingTemplates, out score);
             GC.KeepAlive(this);
-            ThrowOnError(num1);
+            ThrowOnError(status);
             VerifyResult result = new VerifyResult();
-            result.Status = (ErrorCodes)num1;
+            result.Status = (ErrorCodes)status;
             result.TemplateFormat = this.m_TemplateFormat;
             result.MatchingScore = score;
             result.AuthenticationScore = score;

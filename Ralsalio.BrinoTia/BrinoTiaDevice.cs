@@ -13,24 +13,23 @@ namespace Ralsalio.BrinoTia {
         private ushort m_Timeout;
         private bool m_JuvenileMode;
         private bool m_Consolidation;
-        private Ralsalio.CyriRex.CoderAlgorithm m_CoderAlgorithm; 
+        private CoderAlgorithm m_CoderAlgorithm; 
         private IntPtr m_DisplayHandle;
-        private Ralsalio.CyriRex.TemplateFormat m_TemplateFormat; 
-        private Ralsalio.CyriRex.TemplateFormat m_MatchingTemplateListFormat; 
-        private Ralsalio.CyriRex.ExtendedSecurityLevel m_SecurityLevel; 
-        private Ralsalio.CyriRex.FingerEventHandler m_FingerEventHandler;
-        private Ralsalio.CyriRex.EnrollmentEventHandler m_EnrolmentEventHandler;
-        private Ralsalio.CyriRex.QualityEventHandler m_QualityEventHandler;
-        private Ralsalio.CyriRex.ImageEventHandler m_ImageEventHandler;
+        private TemplateFormat m_TemplateFormat; 
+        private TemplateFormat m_MatchingTemplateListFormat; 
+        private ExtendedSecurityLevel m_SecurityLevel; 
+        private FingerEventHandler m_FingerEventHandler;
+        private EnrollmentEventHandler m_EnrolmentEventHandler;
+        private QualityEventHandler m_QualityEventHandler;
+        private ImageEventHandler m_ImageEventHandler;
 
         // Methods
         private unsafe void ReleaseDevice() {
-            MSmart.RalsalioDevice* ralsalioDevicePtr = this.m_px_ralsalioDevice;
             // Native teardown runs only for a non-null pointer, and the pointer is first handed to
-            // Module1.ho and only then deleted and cleared, so a second call does nothing.
-            if (ralsalioDevicePtr != null) {
-                Module1.ho(ralsalioDevicePtr);
-                Module1.delete(ralsalioDevicePtr, 0xb0L);
+            // Module1.Close and only then deleted and cleared, so a second call does nothing.
+            if (this.m_px_ralsalioDevice != null) {
+                Module1.Close(this.m_px_ralsalioDevice);
+                Module1.delete(this.m_px_ralsalioDevice, 0xb0L);
                 this.m_px_ralsalioDevice = null;
             }
             // KeepAlive keeps this object reachable until the native calls above have returned, so
@@ -41,7 +40,7 @@ namespace Ralsalio.BrinoTia {
         public virtual unsafe void CancelAcquisition() {
             // A negative native result is treated as failure and surfaces as
             // CancelAcquisitionException. Zero or positive results return normally.
-            if (Module1.hy(this.m_px_ralsalioDevice) < 0) {
+            if (Module1.Cancel(this.m_px_ralsalioDevice) < 0) {
                 throw new CancelAcquisitionException();
             }
             GC.KeepAlive(this);
@@ -63,26 +62,25 @@ namespace Ralsalio.BrinoTia {
 
         public virtual unsafe string[] GetConnectedDevices() {
             // The array comes straight from the native layer. No null or empty check is made here.
-            string[] textArray1 = Module1.hx(this.m_px_ralsalioDevice);
+            string[] devices = Module1.ListReaders(this.m_px_ralsalioDevice);
             GC.KeepAlive(this);
-            return textArray1;
+            return devices;
         }
 
         public virtual string GetActiveDevice() {
             return this.m_ActiveDevice;
         }
 
-        public virtual void SetCoderAlgorithm(Ralsalio.CyriRex.CoderAlgorithm i_CoderAlgorithm) {
-            // Only the value 3 is accepted and anything else throws, so m_CoderAlgorithm can only
-            // ever be set to 3 through this method.
-            if (i_CoderAlgorithm != (Ralsalio.CyriRex.CoderAlgorithm)3) {
-                InvalidParameterException exception1 = new InvalidParameterException();
-                throw exception1;
+        public virtual void SetCoderAlgorithm(CoderAlgorithm i_CoderAlgorithm) {
+            // Only EmbeddedCoder is accepted and anything else throws, so m_CoderAlgorithm can only
+            // ever be set to EmbeddedCoder through this method.
+            if (i_CoderAlgorithm != CoderAlgorithm.EmbeddedCoder) {
+                throw new InvalidParameterException();
             }
-            this.m_CoderAlgorithm = (Ralsalio.CyriRex.CoderAlgorithm)3;
+            this.m_CoderAlgorithm = CoderAlgorithm.EmbeddedCoder;
         }
 
-        public virtual Ralsalio.CyriRex.CoderAlgorithm GetCoderAlgorithm() {
+        public virtual CoderAlgorithm GetCoderAlgorithm() {
             return this.m_CoderAlgorithm;
         }
 
@@ -90,7 +88,7 @@ namespace Ralsalio.BrinoTia {
             // The handle is stored before it is passed to the driver, so GetDisplayHandle returns
             // the new value even while the native call is still running.
             this.m_DisplayHandle = i_Handle;
-            Module1.hw(this.m_px_ralsalioDevice, (void*)i_Handle);
+            Module1.SetDisplay(this.m_px_ralsalioDevice, (void*)i_Handle);
             GC.KeepAlive(this);
         }
 
@@ -107,31 +105,29 @@ namespace Ralsalio.BrinoTia {
             this.m_JuvenileMode = i_JuvenileMode;
         }
 
-        public virtual void SetTemplateFormat(Ralsalio.CyriRex.TemplateFormat i_TemplateFormat) {
-            // Only the value 0 is rejected. Any other number, including one the enum does not
-            // define, is stored as given.
-            if (i_TemplateFormat == (Ralsalio.CyriRex.TemplateFormat)0) {
-                InvalidParameterException exception1 = new InvalidParameterException("Invalid Template Format");
-                throw exception1;
+        public virtual void SetTemplateFormat(TemplateFormat i_TemplateFormat) {
+            // Only CFV (0) is rejected. Any other number, including one the enum does not define,
+            // is stored as given.
+            if (i_TemplateFormat == TemplateFormat.CFV) {
+                throw new InvalidParameterException("Invalid Template Format");
             }
             this.m_TemplateFormat = i_TemplateFormat;
         }
 
-        public virtual Ralsalio.CyriRex.TemplateFormat GetTemplateFormat() {
+        public virtual TemplateFormat GetTemplateFormat() {
             return this.m_TemplateFormat;
         }
 
-        public virtual void SetMatchingTemplateListFormat(Ralsalio.CyriRex.TemplateFormat i_TemplateFormat) {
-            // This uses the same rule as SetTemplateFormat: 0 throws and any other value is kept
+        public virtual void SetMatchingTemplateListFormat(TemplateFormat i_TemplateFormat) {
+            // This uses the same rule as SetTemplateFormat: CFV throws and any other value is kept
             // without a range check.
-            if (i_TemplateFormat == (Ralsalio.CyriRex.TemplateFormat)0) {
-                InvalidParameterException exception1 = new InvalidParameterException("Invalid Template Format");
-                throw exception1;
+            if (i_TemplateFormat == TemplateFormat.CFV) {
+                throw new InvalidParameterException("Invalid Template Format");
             }
             this.m_MatchingTemplateListFormat = i_TemplateFormat;
         }
 
-        public virtual Ralsalio.CyriRex.TemplateFormat GetMatchingTemplateListFormat() {
+        public virtual TemplateFormat GetMatchingTemplateListFormat() {
             return this.m_MatchingTemplateListFormat;
         }
 
@@ -184,15 +180,15 @@ namespace Ralsalio.BrinoTia {
         }
 
         [SpecialName]
-        protected virtual void raise_FingerEvent(int value0) {
+        protected virtual void raise_FingerEvent(int status) {
             // The handler is copied to a local first, so a remove on another thread between the
             // null check and the call cannot turn the call into a null dereference. Raising takes
             // no lock.
-            FingerEventHandler handler1 = this.m_FingerEventHandler;
-            if (handler1 != null) {
+            FingerEventHandler handler = this.m_FingerEventHandler;
+            if (handler != null) {
                 // Handlers run on the caller's thread in subscription order. An exception from one
                 // handler propagates out of the Fire method and skips the handlers after it.
-                handler1(value0);
+                handler(status);
             }
         }
 
@@ -208,10 +204,10 @@ namespace Ralsalio.BrinoTia {
         }
 
         [SpecialName]
-        protected virtual void raise_EnrolmentEvent(int value0) {
-            EnrollmentEventHandler handler1 = this.m_EnrolmentEventHandler;
-            if (handler1 != null) {
-                handler1(value0);
+        protected virtual void raise_EnrolmentEvent(int captureIndex) {
+            EnrollmentEventHandler handler = this.m_EnrolmentEventHandler;
+            if (handler != null) {
+                handler(captureIndex);
             }
         }
 
@@ -227,10 +223,10 @@ namespace Ralsalio.BrinoTia {
         }
 
         [SpecialName]
-        protected virtual void raise_QualityEvent(byte value0) {
-            QualityEventHandler handler1 = this.m_QualityEventHandler;
-            if (handler1 != null) {
-                handler1(value0);
+        protected virtual void raise_QualityEvent(byte quality) {
+            QualityEventHandler handler = this.m_QualityEventHandler;
+            if (handler != null) {
+                handler(quality);
             }
         }
 
@@ -246,10 +242,10 @@ namespace Ralsalio.BrinoTia {
         }
 
         [SpecialName]
-        protected virtual void raise_ImageEvent(byte[] value0, int value1, int value2, int value3) {
-            ImageEventHandler handler1 = this.m_ImageEventHandler;
-            if (handler1 != null) {
-                handler1(value0, value1, value2, value3);
+        protected virtual void raise_ImageEvent(byte[] buffer, int width, int height, int resolution) {
+            ImageEventHandler handler = this.m_ImageEventHandler;
+            if (handler != null) {
+                handler(buffer, width, height, resolution);
             }
         }
 
@@ -275,70 +271,65 @@ namespace Ralsalio.BrinoTia {
             this.raise_ImageEvent(buffer, width, height, resolution);
         }
 
-        public virtual Ralsalio.CyriRex.ExtendedSecurityLevel GetExtendedSecurityLevel() {
+        public virtual ExtendedSecurityLevel GetExtendedSecurityLevel() {
             return this.m_SecurityLevel;
         }
 
-        public virtual void SetExtendedSecurityLevel(Ralsalio.CyriRex.ExtendedSecurityLevel i_e_SecurityLevel) {
+        public virtual void SetExtendedSecurityLevel(ExtendedSecurityLevel i_e_SecurityLevel) {
             this.m_SecurityLevel = i_e_SecurityLevel;
         }
 
         [Obsolete("BrinoTiaDevice.GetSecurityLevel has been deprecated. Please investigate the use of BrinoTiaDevice.GetExtendedSecurityLevel instead.")]
-        public virtual Ralsalio.CyriRex.SecurityLevel GetSecurityLevel() {
-            int num1 = (int)this.GetExtendedSecurityLevel();
+        public virtual SecurityLevel GetSecurityLevel() {
+            int level = (int)this.GetExtendedSecurityLevel();
             // Conversion is by integer value, so only extended levels whose number also exists in
             // SecurityLevel can be read through this obsolete getter.
-            if (!Enum.IsDefined(typeof(Ralsalio.CyriRex.SecurityLevel), num1)) {
-                ArgumentException exception1 = new ArgumentException("ExtendedSecurityLevel value could not be cast to a SecurityLevel valid value");
-                throw exception1;
+            if (!Enum.IsDefined(typeof(SecurityLevel), level)) {
+                throw new ArgumentException("ExtendedSecurityLevel value could not be cast to a SecurityLevel valid value");
             }
-            return (Ralsalio.CyriRex.SecurityLevel)num1;
+            return (SecurityLevel)level;
         }
 
         [Obsolete("BrinoTiaDevice.SetSecurityLevel has been deprecated. Please investigate the use of BrinoTiaDevice.SetExtendedSecurityLevel instead.")]
-        public virtual void SetSecurityLevel(Ralsalio.CyriRex.SecurityLevel i_e_SecurityLevel) {
+        public virtual void SetSecurityLevel(SecurityLevel i_e_SecurityLevel) {
             // The check runs before anything is stored, so a rejected value leaves the current
             // level unchanged.
-            if (!Enum.IsDefined(typeof(Ralsalio.CyriRex.ExtendedSecurityLevel), (int)i_e_SecurityLevel)) {
-                ArgumentException exception1 = new ArgumentException("SecurityLevel value could not be cast to a ExtendedSecurityLevel valid value");
-                throw exception1;
+            if (!Enum.IsDefined(typeof(ExtendedSecurityLevel), (int)i_e_SecurityLevel)) {
+                throw new ArgumentException("SecurityLevel value could not be cast to a ExtendedSecurityLevel valid value");
             }
-            this.SetExtendedSecurityLevel((Ralsalio.CyriRex.ExtendedSecurityLevel)i_e_SecurityLevel);
+            this.SetExtendedSecurityLevel((ExtendedSecurityLevel)i_e_SecurityLevel);
         }
 
         [Obsolete("BrinoTiaDevice.GetEnrollmentSecurityLevel has been deprecated. Please investigate the use of BrinoTiaDevice.GetSecurityLevel instead.")]
-        public virtual Ralsalio.CyriRex.EnrollmentSecurityLevel GetEnrollmentSecurityLevel() {
+        public virtual EnrollmentSecurityLevel GetEnrollmentSecurityLevel() {
             // Two conversions are chained: extended to SecurityLevel, then to
             // EnrollmentSecurityLevel. Either step throws ArgumentException when the integer value
             // is not defined in the target enum.
-            int num1 = (int)this.GetSecurityLevel();
-            if (!Enum.IsDefined(typeof(Ralsalio.CyriRex.EnrollmentSecurityLevel), num1)) {
-                ArgumentException exception1 = new ArgumentException("SecurityLevel value could not be cast to a EnrollmentSecurityLevel valid value");
-                throw exception1;
+            int level = (int)this.GetSecurityLevel();
+            if (!Enum.IsDefined(typeof(EnrollmentSecurityLevel), level)) {
+                throw new ArgumentException("SecurityLevel value could not be cast to a EnrollmentSecurityLevel valid value");
             }
-            return (Ralsalio.CyriRex.EnrollmentSecurityLevel)num1;
+            return (EnrollmentSecurityLevel)level;
         }
 
         [Obsolete("BrinoTiaDevice.SetEnrollmentSecurityLevel has been deprecated. Please investigate the use of BrinoTiaDevice.SetSecurityLevel instead.")]
-        public virtual void SetEnrollmentSecurityLevel(Ralsalio.CyriRex.EnrollmentSecurityLevel i_EnrollmentSecurityLevel) {
-            if (!Enum.IsDefined(typeof(Ralsalio.CyriRex.SecurityLevel), (int)i_EnrollmentSecurityLevel)) {
-                ArgumentException exception1 = new ArgumentException("EnrollmentSecurityLevel value could not be cast to a SecurityLevel valid value");
-                throw exception1;
+        public virtual void SetEnrollmentSecurityLevel(EnrollmentSecurityLevel i_EnrollmentSecurityLevel) {
+            if (!Enum.IsDefined(typeof(SecurityLevel), (int)i_EnrollmentSecurityLevel)) {
+                throw new ArgumentException("EnrollmentSecurityLevel value could not be cast to a SecurityLevel valid value");
             }
-            this.SetSecurityLevel((Ralsalio.CyriRex.SecurityLevel)i_EnrollmentSecurityLevel);
+            this.SetSecurityLevel((SecurityLevel)i_EnrollmentSecurityLevel);
         }
 
         [Obsolete("BrinoTiaDevice.SetSecurityLevelCompatibility has been deprecated. Please investigate the use of BrinoTiaDevice.SetSecurityLevel instead.")]
         public virtual void SetSecurityLevelCompatibility(int i_SecurityLevelCompatibility) {
-            // Any nonzero input stores level 256 and zero stores level 0, so a set of 5 followed
-            // by GetSecurityLevelCompatibility returns 1, not 5. The value 256 passes through
-            // SetSecurityLevel, which throws ArgumentException if ExtendedSecurityLevel does not
-            // define it.
+            // Any nonzero input stores HIGH and zero stores STANDARD, so a set of 5 followed by
+            // GetSecurityLevelCompatibility returns 1, not 5. HIGH passes through SetSecurityLevel,
+            // which throws ArgumentException if ExtendedSecurityLevel does not define it.
             if (i_SecurityLevelCompatibility != 0) {
-                this.SetSecurityLevel((Ralsalio.CyriRex.SecurityLevel)256);
+                this.SetSecurityLevel(SecurityLevel.HIGH);
             }
             else {
-                this.SetSecurityLevel((Ralsalio.CyriRex.SecurityLevel)0);
+                this.SetSecurityLevel(SecurityLevel.STANDARD);
             }
         }
 
@@ -347,7 +338,7 @@ namespace Ralsalio.BrinoTia {
             // This collapses the level to 0 or 1, so it only round-trips with the setter for
             // inputs 0 and 1. It throws when the stored extended level has no SecurityLevel
             // counterpart.
-            return (((this.GetSecurityLevel() != (Ralsalio.CyriRex.SecurityLevel)0)) ? 1 : 0);
+            return (this.GetSecurityLevel() != SecurityLevel.STANDARD) ? 1 : 0;
         }
 
         [Obsolete("BrinoTiaDevice.GetQualityThreshold has been deprecated. Please investigate the use of BrinoTiaDevice.GetLiveQualityThreshold instead.")]
@@ -355,10 +346,10 @@ namespace Ralsalio.BrinoTia {
             return this.GetLiveQualityThreshold();
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // The native device is released only on an explicit Dispose. When called with false,
             // this method does nothing.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseDevice();
             }
         }

@@ -56,7 +56,7 @@ internal static unsafe class Module1 {
     }
 
     // Closes the device.
-    internal static void ho(RalsalioDevice* device) {
+    internal static void Close(RalsalioDevice* device) {
         lock (s_Readers) {
             s_Readers.Remove(device->Id);
         }
@@ -67,13 +67,13 @@ internal static unsafe class Module1 {
     }
 
     // Cancels the running capture.
-    internal static int hy(RalsalioDevice* device) {
+    internal static int Cancel(RalsalioDevice* device) {
         Get(device).Cancelled = true;
         return 0;
     }
 
     // Lists the connected readers.
-    internal static string[] hx(RalsalioDevice* device) {
+    internal static string[] ListReaders(RalsalioDevice* device) {
         string root = Environment.GetEnvironmentVariable("BRINOTIA_READERS");
         if (string.IsNullOrEmpty(root) || !Directory.Exists(root)) {
             return new string[0];
@@ -82,12 +82,12 @@ internal static unsafe class Module1 {
     }
 
     // Keeps the display handle; nothing draws into it.
-    internal static void hw(RalsalioDevice* device, void* handle) {
+    internal static void SetDisplay(RalsalioDevice* device, void* handle) {
         Get(device).DisplayHandle = (IntPtr)handle;
     }
 
     internal static int SelectReader(RalsalioDevice* device, string name) {
-        if (!hx(device).Contains(name)) {
+        if (!ListReaders(device).Contains(name)) {
             return -(int)ErrorCodes.IED_ERR_INVALID_DEVICE_IDENTIFIER;
         }
         Reader reader = Get(device);
