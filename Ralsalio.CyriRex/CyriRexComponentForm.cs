@@ -467,7 +467,7 @@ namespace Ralsalio.CyriRex
             // If these threads are different, it returns true.
             if (vpb.InvokeRequired)
             {
-                SetQualityProgressBarallback d = new SetQualityProgressBarallback(SetQualityProgressBarValue);
+                SetQualityProgressBarCallback d = new SetQualityProgressBarCallback(SetQualityProgressBarValue);
                 this.Invoke(d, new object[] { quality });
                 return;
             }    
@@ -663,7 +663,7 @@ namespace Ralsalio.CyriRex
         #endregion
         #region API
         private delegate void SetPictureBoxCallback(Image i_image);
-        private delegate void SetQualityProgressBarallback(byte quality);
+        private delegate void SetQualityProgressBarCallback(byte quality);
         private delegate void SetTextCallback(string text);
 
         public void OnErrorDialog(ref RalsalioErrorDialog i_ErrorDialog)
@@ -720,16 +720,16 @@ namespace Ralsalio.CyriRex
             }
             else
             {
-                byte cov;
+                byte byteQuality;
                 // TryParse on the decimal text only succeeds for 0 to 255, so a quality of 300 or
                 // -1 falls back to 60 on the next line.
-                bool success = byte.TryParse(quality.ToString(), out cov);  // This does not throw
+                bool success = byte.TryParse(quality.ToString(), out byteQuality);  // This does not throw
                 // exceptions. If conversion
                 // fails then number will be set
                 // to zero.
-                if (!success) cov = 60;
+                if (!success) byteQuality = 60;
 
-                SetQualityProgressBarValue(cov);
+                SetQualityProgressBarValue(byteQuality);
 
                 CloseAfterTimeout();
             }

@@ -19,7 +19,7 @@ namespace Ralsalio.CyriRex
         public IEnrollmentDevice CreateDevice(DeviceType DeviceType)
         {
             Assembly DeviceLoadingAssembly = null; //Assembly que l'on va charger
-            Type DeviceType2Create = null;
+            Type TypeToCreate = null;
             IEnrollmentDevice InstanciedDeviceObject = null;
             bool HasBeenLoaded = false;
 
@@ -55,14 +55,14 @@ namespace Ralsalio.CyriRex
                 // Only the first implementing type found is used, so an assembly holding several
                 // implementations gives whichever GetTypes lists first, and that order is not
                 // guaranteed.
-                foreach (var MethodInDevice in DeviceLoadingAssembly.GetTypes())
+                foreach (var TypeInDevice in DeviceLoadingAssembly.GetTypes())
                 {
                     //Recherche si un objet de la dll fait partie de l'interface de composant d'acquisition (IEnrollmentDevice)
-                    foreach (var InterfaceInDevice in MethodInDevice.GetInterfaces())
+                    foreach (var InterfaceInDevice in TypeInDevice.GetInterfaces())
                     {
                         if (InterfaceInDevice == typeof(IEnrollmentDevice))
                         {
-                            DeviceType2Create = MethodInDevice;
+                            TypeToCreate = TypeInDevice;
                             HasBeenLoaded = true;
                             break;
                         }
@@ -71,7 +71,7 @@ namespace Ralsalio.CyriRex
                         break;
                 }
                 //Creation de l'objet utilisé par la DLL
-                InstanciedDeviceObject = (IEnrollmentDevice)Activator.CreateInstance(DeviceType2Create);
+                InstanciedDeviceObject = (IEnrollmentDevice)Activator.CreateInstance(TypeToCreate);
             }
             catch (Exception e)
             {
@@ -121,10 +121,10 @@ namespace Ralsalio.CyriRex
                     try
                     {
                         assembly = Assembly.Load(AssemblyString);
-                        foreach (var MethodInDevice in assembly.GetTypes())
+                        foreach (var TypeInDevice in assembly.GetTypes())
                         {
                             //Recherche si un objet de la dll fait partie de l'interface de composant d'acquisition (IEnrollmentDevice)
-                            foreach (var InterfaceInDevice in MethodInDevice.GetInterfaces())
+                            foreach (var InterfaceInDevice in TypeInDevice.GetInterfaces())
                             {
                                 if (InterfaceInDevice == typeof(IEnrollmentDevice))
                                 {
