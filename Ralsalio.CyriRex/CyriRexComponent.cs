@@ -96,9 +96,9 @@ namespace Ralsalio.CyriRex
         /// dialog closes. Each run resets it before talking to the device.
         /// </summary>
         private bool m_ExceptionIsThrown = false;
-        private ErrorCodes m_ErrorCode = 0;
+        private ErrorCodes m_ErrorCode = ErrorCodes.IED_NO_ERROR;
         private string m_ErrorMessage = null;
-        private DeviceType m_DeviceType = 0;
+        private DeviceType m_DeviceType = DeviceType.NO_DEVICE;
         private IList<byte[]> m_matchingTemplateList = new List<byte[]>();
         /// <summary>
         /// Display handles for the composite, left and right images, at indices 0 to 2, taken from
@@ -492,7 +492,7 @@ namespace Ralsalio.CyriRex
                             throw new System.ArgumentException("Current SecurityLevel value could not be cast to a EnrollmentSecurityLevel valid value");
                         EnrollmentDevice.SetEnrollmentSecurityLevel((EnrollmentSecurityLevel)compatibleSecurityLevel);
                         //set compatibility depending on given value
-                        EnrollmentDevice.SetSecurityLevelCompatibility(((int)value == 0) ? 0 : 1);
+                        EnrollmentDevice.SetSecurityLevelCompatibility((value == ExtendedSecurityLevel.STANDARD) ? 0 : 1);
                     }
                 }
             }
@@ -544,8 +544,8 @@ namespace Ralsalio.CyriRex
                 if(!Enum.IsDefined(typeof(EnrollmentSecurityLevel),compatibleSecurityLevel))
                     throw new System.ArgumentException("SecurityLevel value could not be cast to a EnrollmentSecurityLevel valid value");                
                 EnrollmentDevice.SetEnrollmentSecurityLevel((EnrollmentSecurityLevel)compatibleSecurityLevel);
-                // Compatibility is 0 only for the member numbered 0, and 1 for anything else.
-                EnrollmentDevice.SetSecurityLevelCompatibility((value == 0) ? 0 : 1);                
+                // Compatibility is 0 only for STANDARD, and 1 for anything else.
+                EnrollmentDevice.SetSecurityLevelCompatibility((value == Ralsalio.CyriRex.SecurityLevel.STANDARD) ? 0 : 1);                
             }
             get
             {
@@ -597,11 +597,11 @@ namespace Ralsalio.CyriRex
         public int SecurityLevelCompatibility
         {
             // Any non-zero value maps to HIGH. Reading back gives 0 only when SecurityLevel is
-            // numerically 0.
+            // STANDARD.
             set { this.SecurityLevel = (value == 0) ? Ralsalio.CyriRex.SecurityLevel.STANDARD : Ralsalio.CyriRex.SecurityLevel.HIGH; }
             get 
             { 
-                return (SecurityLevel == 0) ? 0 : 1;
+                return (SecurityLevel == Ralsalio.CyriRex.SecurityLevel.STANDARD) ? 0 : 1;
             }
         }
         #endregion
@@ -1262,8 +1262,8 @@ namespace Ralsalio.CyriRex
             }
             else
                 AcquisitionForm.LivePreviewSize = new Size(180, 180);
-            // Binding through the IEnrollmentDevice overload leaves m_DeviceType at 0. Sensor
-            // selection then depends on which member, if any, has that value.
+            // Binding through the IEnrollmentDevice overload leaves m_DeviceType at NO_DEVICE, which
+            // takes the default sensor below.
             switch (m_DeviceType)
             {
                 case DeviceType.DUMMYDEVICE:
